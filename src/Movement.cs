@@ -25,7 +25,6 @@ public class Movement : MonoBehaviour
 	public static int LevelCounter = 1;
 	public int regenmultiplier = 1;
 	public static bool Is_dead = false;
-	private char[] clone = { '(', 'C', 'l', 'o', 'n', 'e', ')' };
 
 	private static string[] enemies = { "tofu(Clone)", "bocolui(Clone)", "carrot(Clone)", "rice(Clone)", 
 										"Ricky(Clone)", "mine(Clone)", "big_mine(Clone)"};
@@ -209,10 +208,10 @@ public class Movement : MonoBehaviour
 
 		yield return new WaitForSeconds(0.86f / PlayerPrefs.GetFloat("animation_speed", 3.0f));
 		Damage_aura = 0;
-		// LastAttacker may be null, so the text is only set when a killer is known. Trim removes
-		// any of the characters in "(Clone)" from both ends, not the suffix as a whole.
+		// LastAttacker may be null, so the text is only set when a killer is known. The "(Clone)"
+		// suffix is taken off the killer's name.
 		if (LastAttacker != null)
-			GeneralDisplay.SetText("You died to " + LastAttacker.name.Trim(clone) + "! Better luck next time.\nSurvived for: " +
+			GeneralDisplay.SetText("You died to " + LastAttacker.name.Replace("(Clone)", "") + "! Better luck next time.\nSurvived for: " +
 								(EnemyManager.waves - 1).ToString() + " waves");
 		Vector3 size = GeneralDisplay.transform.localScale;
 		size.x *= 1.15f;

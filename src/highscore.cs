@@ -20,7 +20,7 @@ public class highscore : MonoBehaviour
             string word_time = string.Empty;
             string word_waves = string.Empty;
 
-            if (waves != 2)
+            if (waves != 1)
             {
                 word_waves = "waves";
             }

@@ -95,7 +95,7 @@ public static class Commands
     {
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
         foreach (TMP_Text text in UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.text.Trim() != ""))
-            Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", "\n    "));
+            Console.WriteLine("  " + text.name + ": " + string.Join("\n    ", text.text.Split('\n').Where(l => l.Trim() != "")));
         foreach (TMP_InputField field in UnityEngine.Object.FindObjectsOfType<TMP_InputField>())
             Console.WriteLine("  " + field.name + ": " + field.text + (field.isFocused ? "_" : ""));
         Console.WriteLine("Buttons: " + string.Join(", ", Clickable().Select(b => b.name)));

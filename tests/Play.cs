@@ -34,6 +34,37 @@ public abstract class Play
     protected static string Text(string name) => Find(name).GetComponent<TMP_Text>().text;
     protected static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
 
+    protected static GameObject Player => Find("player");
+    protected static Chat Chat => All<Chat>()[0];
+    protected static NdMapGenerator Map => All<NdMapGenerator>()[0];
+
+    /// <summary>Lets the run settle, removes what it spawned and, unless kept, stops the power shot.</summary>
+    protected static void Quiet(bool keepShots = false)
+    {
+        Engine.Run(1);
+        foreach (SpriteRenderer sprite in All<SpriteRenderer>())
+            if (sprite.name.EndsWith("(Clone)"))
+                Object.Destroy(sprite.gameObject);
+        if (!keepShots)
+            Object.Destroy(All<AttackController>()[0]);
+        Engine.Step();
+    }
+
+    /// <summary>An active copy of a template, this far from the player.</summary>
+    protected static GameObject Spawn(GameObject template, float dx, float dy)
+    {
+        GameObject copy = Object.Instantiate(template, Player.transform.position + new Vector3(dx, dy), Quaternion.identity);
+        copy.SetActive(true);
+        return copy;
+    }
+
+    /// <summary>Types a line into the chat and sends it; returns the chat's output.</summary>
+    protected static string Say(string line)
+    {
+        Do("key Return", "type " + line, "key Return");
+        return Text("chat output");
+    }
+
     /// <summary>What the commands print on standard output.</summary>
     protected static string Printed(params string[] commands)
     {

@@ -231,7 +231,8 @@ public class GameTests : Play
         Vector3 p = Player.transform.position;
         Assert.Equal(1, EnemyManager.waves);
         Assert.Equal(3, All<MeleeFollow>().Length);
-        Assert.All(All<MeleeFollow>(), e => Assert.InRange(Vector3.Distance(e.transform.position, p), 12, 18));
+        // 12 to 18 units away, less the one step they walked in this frame.
+        Assert.All(All<MeleeFollow>(), e => Assert.InRange(Vector3.Distance(e.transform.position, p), 12 - 0.11f, 18));
         Engine.Run(20.1f);
         Assert.Equal((2, 7, 20), (EnemyManager.waves, All<MeleeFollow>().Length, TimeManager.ActualTime));
 

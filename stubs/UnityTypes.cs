@@ -43,10 +43,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing turns here: every rotation is the identity.</summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public static Quaternion identity => new Quaternion { w = 1 };
+        public static Quaternion identity => default;
     }
 
     public struct Color

@@ -393,6 +393,4 @@ public class GameTests : Play
         Assert.Equal("! God mode already off", Say("/god false"));
         Assert.Equal("! Invalid command", Say("/fly"));
     }
-
-    static int XpOnTheGround() => All<XpAI>().Sum(x => x.name == "verybigxp(Clone)" ? 10 : x.name == "bigxp(Clone)" ? 5 : 1);
 }

@@ -38,6 +38,15 @@ public abstract class Play
     protected static Chat Chat => All<Chat>()[0];
     protected static NdMapGenerator Map => All<NdMapGenerator>()[0];
 
+    /// <summary>The XP that the orbs on the ground are worth.</summary>
+    protected static int XpOnTheGround()
+    {
+        int xp = 0;
+        foreach (XpAI orb in All<XpAI>())
+            xp += orb.name == "verybigxp(Clone)" ? 10 : orb.name == "bigxp(Clone)" ? 5 : 1;
+        return xp;
+    }
+
     /// <summary>Lets the run settle, removes what it spawned and, unless kept, stops the power shot.</summary>
     protected static void Quiet(bool keepShots = false)
     {

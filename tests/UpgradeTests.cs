@@ -70,15 +70,14 @@ public class UpgradeTests : Play
         Shoot(barrel);
         Engine.Run(0.1f);
         Assert.True(barrel == null);
-        int xp = All<XpAI>().Sum(x => x.name == "verybigxp(Clone)" ? 10 : x.name == "bigxp(Clone)" ? 5 : 1);
+        int xp = XpOnTheGround();
         Assert.InRange(xp, 15, 19);
 
         GameObject rare = Spawn(Map.RareBarrel, 0, -20);
         rare.GetComponent<RareBarrelAI>().health = 5;
         Shoot(rare);
         Engine.Run(0.1f);
-        int all = All<XpAI>().Sum(x => x.name == "verybigxp(Clone)" ? 10 : x.name == "bigxp(Clone)" ? 5 : 1);
-        Assert.InRange(all - xp, 65, 74);
+        Assert.InRange(XpOnTheGround() - xp, 65, 74);
         Assert.Equal(3, All<CoinAI>().Single().value);
     }
 

@@ -26,23 +26,20 @@ public class Upgrading : MonoBehaviour
         new[] { "", "Dagger: unlock", "Dagger Directions +1", "Dagger Pulses +1", "Dagger Cooldown x0.9", "Dagger Damage +3" },
     };
 
-    int Category()
+    /// <summary>
+    /// The offer Movement.Shuffle rolled for this card: its category and ability.
+    /// </summary>
+    (int, int) Offer()
     {
-        if (card == 1) return Movement.UpgradeCategory1;
-        if (card == 2) return Movement.UpgradeCategory2;
-        return Movement.UpgradeCategory3;
-    }
-
-    int Ability()
-    {
-        if (card == 1) return Movement.UpgradeType1;
-        if (card == 2) return Movement.UpgradeType2;
-        return Movement.UpgradeType3;
+        if (card == 1) return (Movement.UpgradeCategory1, Movement.UpgradeType1);
+        if (card == 2) return (Movement.UpgradeCategory2, Movement.UpgradeType2);
+        return (Movement.UpgradeCategory3, Movement.UpgradeType3);
     }
 
     void Update()
     {
-        text.SetText(names[Category()][Ability()]);
+        (int category, int ability) = Offer();
+        text.SetText(names[category][ability]);
     }
 
     /// <summary>
@@ -50,8 +47,7 @@ public class Upgrading : MonoBehaviour
     /// </summary>
     public void Choose()
     {
-        int category = Category();
-        int ability = Ability();
+        (int category, int ability) = Offer();
         upg[category, ability] += 1;
         switch (category * 10 + ability)
         {

@@ -61,6 +61,7 @@ public class Upgrading : MonoBehaviour
             case 21: AttackController.OrbitDamage += 3; break;
             case 22: AttackController.OrbitSpeed += 0.5f; break;
             case 23: Grow(player.BaseAttack, 1.15f); break;
+            case 24: break; // the orb count is upg[2, 4] itself, which Movement.StatsDisplay reads
             case 32: Grow(player.Shot, 1.2f); break;
             case 33: AttackController.ShotAmount += 1; break;
             case 34: AttackController.ShotCooldown *= 0.85f; break;

@@ -15,9 +15,12 @@ public class UpgradeTests : Play
 
     static void LevelUp()
     {
-        Movement.xpcount = 10;
+        Movement.xpcount = 20;
         Engine.Run(0.2f);
     }
+
+    /// <summary>The first card's offer, rolled 3000 times.</summary>
+    static (int, int)[] Offers() => Enumerable.Range(0, 3000).Select(_ => { Movement.Shuffle(1); return (Movement.UpgradeCategory1, Movement.UpgradeType1); }).ToArray();
 
     [Fact]
     public void PowerShotFliesAtTheNearestEnemyInReachEveryCooldown()
@@ -113,7 +116,7 @@ public class UpgradeTests : Play
         Load("Loading");
         Quiet();
         Upgrading.upg[1, 4] = 14;
-        (int, int)[] offers = Enumerable.Range(0, 3000).Select(_ => { Movement.Shuffle(1); return (Movement.UpgradeCategory1, Movement.UpgradeType1); }).ToArray();
+        (int, int)[] offers = Offers();
         Assert.DoesNotContain((1, 4), offers);
         Assert.DoesNotContain((3, 1), offers);
         Assert.Contains((4, 1), offers);
@@ -122,9 +125,18 @@ public class UpgradeTests : Play
         (Movement.UpgradeCategory2, Movement.UpgradeType2) = (4, 1);
         Do("click Upgrade2");
         Assert.Equal((2, 4), (IconManager.AttackNumber, IconManager.AttacksList[2]));
-        offers = Enumerable.Range(0, 3000).Select(_ => { Movement.Shuffle(1); return (Movement.UpgradeCategory1, Movement.UpgradeType1); }).ToArray();
+        offers = Offers();
         Assert.DoesNotContain((4, 1), offers);
         Assert.Contains(offers, o => o.Item1 == 4);
+
+        LevelUp();
+        (Movement.UpgradeCategory1, Movement.UpgradeType1) = (2, 4);
+        Do("click Upgrade1", "click Pause", "click Info");
+        Assert.Contains("Orb Count: 2", Text("FullDisplay"));
+        Assert.Equal(2, IconManager.AttackNumber);
+        Assert.Equal(new[] { 0, 3, 4, 0, 0, 0 }, IconManager.AttacksList);
+        offers = Offers();
+        Assert.Contains((8, 1), offers);
     }
 
     [Fact]

@@ -184,18 +184,6 @@ public static class Scenes
         Btn("Down", arrows.DownArrow);
     }
 
-    static GameObject Enemy<T>(string name, string tag, GameObject player) where T : Component, new()
-    {
-        GameObject enemy = Pic(name, null, false);
-        enemy.tag = tag;
-        Box(enemy, 1, false);
-        enemy.AddComponent<T>();
-        enemy.AddComponent<MeleeFollow>().player = player;
-        enemy.AddComponent<Rotation>().player = player;
-        enemy.AddComponent<Despawn>().time = 120;
-        return enemy;
-    }
-
     static GameObject Template<T>(string name, string tag, float size, bool trigger, float despawn = 0) where T : Component, new()
     {
         GameObject g = Pic(name, null, false);
@@ -205,6 +193,14 @@ public static class Scenes
         if (despawn > 0)
             g.AddComponent<Despawn>().time = despawn;
         return g;
+    }
+
+    static GameObject Enemy<T>(string name, string tag, GameObject player) where T : Component, new()
+    {
+        GameObject enemy = Template<T>(name, tag, 1, false, 120);
+        enemy.AddComponent<MeleeFollow>().player = player;
+        enemy.AddComponent<Rotation>().player = player;
+        return enemy;
     }
 
     static GameObject Orb(string name, GameObject player)

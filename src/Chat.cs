@@ -28,6 +28,7 @@ public class Chat : MonoBehaviour
     string[] argument;
     int nr;
     bool godmode;
+    Coroutine reset;
 
     void Start()
     {
@@ -102,7 +103,10 @@ public class Chat : MonoBehaviour
             // The command string was already passed to the coroutine, so clearing the field here
             // does not affect the running command.
             chat.text = System.String.Empty;
-            StartCoroutine(Reset_text(10));
+            // A new line gets its own 10 seconds: the earlier line's reset is stopped.
+            if (reset != null)
+                StopCoroutine(reset);
+            reset = StartCoroutine(Reset_text(10));
         }
         
     }
@@ -189,9 +193,9 @@ public class Chat : MonoBehaviour
                 }
                 else if (argument.Length == 3)
                 {
-                    // int.Parse throws on non-numeric text, which ends this coroutine at this
-                    // point.
-                    nr = int.Parse(argument[2]);
+                    // An amount that is not a whole number marks the command invalid.
+                    if (!int.TryParse(argument[2], out nr))
+                        err = true;
                 }
                 else
                 {
@@ -228,11 +232,14 @@ public class Chat : MonoBehaviour
             }
             else
             {
-                int x = int.Parse(argument[1]);
-                int y = int.Parse(argument[2]);
+                int x, y;
+                if (!int.TryParse(argument[1], out x) || !int.TryParse(argument[2], out y))
+                {
+                    Invalid_Command("Invalid arguments");
+                }
                 // Accepted range is x in [-200, 200] and y in [-80, 80], inclusive. The player's z
                 // is kept.
-                if (x > 200 || x < -200 || y > 80 || y < -80)
+                else if (x > 200 || x < -200 || y > 80 || y < -80)
                 {
                     Invalid_Command("Out of bounds");
                 }

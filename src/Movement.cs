@@ -79,6 +79,7 @@ public class Movement : MonoBehaviour
 	public static float DashSpeed = 2.0f;
 	public static float DashDuration = 0.2f;
 	public float techspeed;
+	private bool dash_key;
 	private Vector3 movement;
 
 	public static GameObject LastAttacker;
@@ -168,17 +169,21 @@ public class Movement : MonoBehaviour
 
     void Update()
     {
+        // A dash press is kept for the next physics step, which may come in a later frame.
+        if (Input.GetKeyDown(KeyCode.Space) && Time.timeScale > 0)
+            dash_key = true;
         DisplayBars();
         StatsDisplay();
 		UpdateXp();
 
-		// Is_dead is set only inside DeathAnim, so when the death animation is turned off this
-		// block and SetHighScore run again every frame until the scene loads.
+		// Is_dead is set here or in DeathAnim, so this block and SetHighScore run once a death.
 		if (health <= 0 && Is_dead == false)
 		{
 			SetHighScore();
 			Damage_aura = 0;
             if (PlayerPrefs.GetFloat("death_animation", 1f) == 0f){
+		        Is_dead = true;
+		        OnDeath_stats();
 		        Crossfade.FadeOut();
 		        // Load delays scale inversely with the animation_speed setting. Example: default 3
 		        // gives about 0.287s.
@@ -190,7 +195,9 @@ public class Movement : MonoBehaviour
 		}
 
 
-		// Shows the low-health warning below 20% of max health.
+		// Shows the low-health warning below 20% of max health, unless the warning is gone.
+		if (health_warning == null)
+			return;
 		if (health < maxhealth / 5)
 			health_warning.gameObject.SetActive(true);
 		else
@@ -298,6 +305,7 @@ public class Movement : MonoBehaviour
 		// every physics step.
 		if(chat_manager.activeSelf == false && Is_dead == false)
         	CharacterMove();
+        dash_key = false;
         CameraMove();
     }
 
@@ -622,8 +630,8 @@ public class Movement : MonoBehaviour
         float verticalInput = Input.GetAxis("Vertical");
 
 
-        // GetKeyDown inside FixedUpdate can miss presses that fall between physics steps.
-        if (Input.GetKeyDown(KeyCode.Space))
+        // The press is read in Update, so none is missed between physics steps.
+        if (dash_key)
         {
             if (DoDash == false)
             {

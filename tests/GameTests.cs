@@ -77,6 +77,7 @@ public class GameTests : Play
         Movement movement = Player.GetComponent<Movement>();
         RectTransform sensor = (RectTransform)Find("dash sensor").transform;
         Do("key Space");
+        Engine.Step();
         Assert.Equal(20f, movement.techspeed);
         Engine.Run(0.25f);
         Do("key Space");
@@ -86,6 +87,7 @@ public class GameTests : Play
         Engine.Run(1.5f);
         Assert.InRange(sensor.sizeDelta.x, 44, 45);
         Do("key Space");
+        Engine.Step();
         Assert.Equal(20f, movement.techspeed);
     }
 
@@ -106,6 +108,12 @@ public class GameTests : Play
         Movement.health = 20;
         Engine.Step();
         Assert.Null(Find("health warning"));
+
+        PlayerPrefs.SetFloat("damage_warning", 0);
+        Load("Loading");
+        Movement.health = 19;
+        Assert.Equal("", Logged("wait 0.1"));
+        Assert.Null(Find("damage aura"));
     }
 
     [Fact]
@@ -333,6 +341,17 @@ public class GameTests : Play
         Assert.Equal((-3f, -348f), (Find("rice(Clone)(Clone)").transform.position.x, Find("rice(Clone)(Clone)").transform.position.y));
         Assert.Equal((0f, -350f), (Player.transform.position.x, Player.transform.position.y));
         Engine.Run(7.4f);
+        Assert.Equal("Main Screen", Scene);
+
+        PlayerPrefs.SetFloat("death_animation", 0);
+        Load("Loading");
+        Quiet();
+        EnemyManager.waves = 3;
+        Movement.TakeDamage(1000, Spawn(Chat.Tofu, 30, 0));
+        Engine.Run(0.1f);
+        Assert.True(Movement.Is_dead);
+        Assert.Equal((1, 5), (PlayerPrefs.GetInt("TofuDeaths"), PlayerPrefs.GetInt("waves_passed")));
+        Engine.Run(0.3f);
         Assert.Equal("Main Screen", Scene);
     }
 

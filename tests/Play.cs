@@ -75,18 +75,22 @@ public abstract class Play
     }
 
     /// <summary>What the commands print on standard output.</summary>
-    protected static string Printed(params string[] commands)
+    protected static string Printed(params string[] commands) => Captured(System.Console.Out, System.Console.SetOut, commands);
+
+    /// <summary>What the commands log on standard error.</summary>
+    protected static string Logged(params string[] commands) => Captured(System.Console.Error, System.Console.SetError, commands);
+
+    static string Captured(TextWriter before, System.Action<TextWriter> redirect, string[] commands)
     {
-        TextWriter before = System.Console.Out;
         StringWriter output = new StringWriter();
-        System.Console.SetOut(output);
+        redirect(output);
         try
         {
             Do(commands);
         }
         finally
         {
-            System.Console.SetOut(before);
+            redirect(before);
         }
         return output.ToString();
     }

@@ -52,16 +52,20 @@ public class EnemyManager : MonoBehaviour
 
     /// <summary>
     /// Places an active copy 12 to 18 units from the player, inside the map (x -190..189, y -75..75).
+    /// A player past the map's edge is taken at the nearest point of the map, where such a place exists.
     /// </summary>
     void Spawn(GameObject enemy)
     {
+        Vector3 centre = player.transform.position;
+        centre.x = Mathf.Min(Mathf.Max(centre.x, -190), 189);
+        centre.y = Mathf.Min(Mathf.Max(centre.y, -75), 75);
         Vector3 position;
         do
         {
             Vector3 direction = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
             direction.Normalize();
-            position = player.transform.position + direction * Random.Range(12f, 18f);
-        } while (position.x < -190 || position.x > 189 || position.y < -75 || position.y > 75 || Vector3.Distance(position, player.transform.position) < 12);
+            position = centre + direction * Random.Range(12f, 18f);
+        } while (position.x < -190 || position.x > 189 || position.y < -75 || position.y > 75 || Vector3.Distance(position, centre) < 12);
         position.z = 0;
         Instantiate(enemy, position, enemy.transform.rotation).SetActive(true);
     }

@@ -250,6 +250,12 @@ public class GameTests : Play
         EnemyManager.waves = 9;
         Engine.Run(20);
         Assert.NotNull(Find("Ricky(Clone)"));
+
+        // Past the map's edge the wave still comes, inside the map.
+        Player.transform.position = new Vector3(230, 0, 0);
+        Engine.Run(20);
+        Assert.Equal(11, EnemyManager.waves);
+        Assert.Contains(All<MeleeFollow>(), e => e.transform.position.x > 170 && e.transform.position.x < 190);
     }
 
     [Fact]

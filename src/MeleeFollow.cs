@@ -27,11 +27,11 @@ public class MeleeFollow : MonoBehaviour
             atk_cooldown = ricky.atk_cooldown;
         } else if (entity.name == "rice(Clone)")
         {
-            RiceAI ricky = entity.GetComponent<RiceAI>();
-            speed = ricky.speed;
-            dmg = ricky.dmg;
-            range = ricky.range;
-            atk_cooldown = ricky.atk_cooldown;
+            RiceAI rice = entity.GetComponent<RiceAI>();
+            speed = rice.speed;
+            dmg = rice.dmg;
+            range = rice.range;
+            atk_cooldown = rice.atk_cooldown;
         }
         // Movement stops while attacking, when within range, or once the player is dead.
         if (Vector3.Distance(player.transform.position, gameObject.transform.position) > range && IsAttacking == false && !Movement.Is_dead){ 
@@ -82,7 +82,7 @@ public class MeleeFollow : MonoBehaviour
             if (Vector3.Distance(curpos, gameObject.transform.position) < range){
                 IsAttacking = true;
                 // The first strike after closing in waits half the cooldown; later strikes wait
-                // the full cooldown, e.g. 0.95 then 0.475 for broccoli.
+                // the full cooldown, e.g. 0.475 then 0.95 for broccoli.
                 if (DidDamage == 0){
                 StartCoroutine(DoDamage(atk_cooldown / 2));                    
                 } else {
@@ -92,8 +92,8 @@ public class MeleeFollow : MonoBehaviour
             }}
         }
     }
-    public IEnumerator DoDamage(float atkmultiplier){
-        yield return new WaitForSeconds(atkmultiplier);
+    public IEnumerator DoDamage(float delay){
+        yield return new WaitForSeconds(delay);
             // The hit still lands if the player is within 2.8 times the range after the wind-up,
             // e.g. 3.36 for broccoli's 1.2.
             if (Vector3.Distance(player.transform.position, gameObject.transform.position) <= range*2.8f){

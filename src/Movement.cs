@@ -316,29 +316,29 @@ public class Movement : MonoBehaviour
         {
             // Rolls a value in [1,100]: up to 20 gives category 1 (about 20%), up to 23 gives
             // category 6 (about 3%). The rest goes to category 2 or an attack category.
-            float shoulddo = UnityEngine.Random.Range(1f, 100f);
-            if (shoulddo <= 20)
+            float roll = UnityEngine.Random.Range(1f, 100f);
+            if (roll <= 20)
                 category = 1;
-            else if (shoulddo <= 23)
+            else if (roll <= 23)
                 category = 6;
             else
             {
                 // The share for category 2 shrinks as more attacks are owned. Example: with 2
                 // attacks, mult = 4, so category 2 covers rolls up to 71.
                 float mult = 6f - IconManager.AttackNumber;
-                if (shoulddo <= 23 + mult * 12f)
+                if (roll <= 23 + mult * 12f)
                     category = 2;
                 else if (IconManager.AttackNumber < Movement.max_attacks)
                 {
-                    int help1 = UnityEngine.Random.Range(0, IconManager.Attack_idx.Length);
-                    category = IconManager.Attack_idx[help1];
+                    int index = UnityEngine.Random.Range(0, IconManager.Attack_idx.Length);
+                    category = IconManager.Attack_idx[index];
                 }      
                 else
                 {
                     // Range's upper bound is exclusive, so this picks entries 1..AttackNumber of
                     // AttacksList.
-                    int help1 = UnityEngine.Random.Range(1, IconManager.AttackNumber + 1);
-                    category = IconManager.AttacksList[help1];
+                    int index = UnityEngine.Random.Range(1, IconManager.AttackNumber + 1);
+                    category = IconManager.AttacksList[index];
                 }
             }
 
@@ -434,8 +434,6 @@ public class Movement : MonoBehaviour
             {
                 if (ability == 1 && Upgrading.upg[4, 1] >= 1)
                     continue;
-                if (ability == 1 && Upgrading.upg[4, 1] >= 1)
-                    continue;
                 if (ability == 1 && IconManager.AttackNumber >= max_attacks)
                     continue;
                 if (ability == 2 && Upgrading.upg[4, 2] >= 4)
@@ -506,9 +504,9 @@ public class Movement : MonoBehaviour
             }
 
         }
-        if (type == 1) { UpgradeCategory1 = category; UpgradeType1 = ability; };
-        if (type == 2) { UpgradeCategory2 = category; UpgradeType2 = ability; };
-        if (type == 3) { UpgradeCategory3 = category; UpgradeType3 = ability; };
+        if (type == 1) { UpgradeCategory1 = category; UpgradeType1 = ability; }
+        if (type == 2) { UpgradeCategory2 = category; UpgradeType2 = ability; }
+        if (type == 3) { UpgradeCategory3 = category; UpgradeType3 = ability; }
     }
 
     public IEnumerator StartShuffle()

@@ -15,12 +15,12 @@ public class AppleAI : MonoBehaviour
             StartCoroutine(Heal_particles());
             SoundFXManager.instance.PlaySoundFXClip(ApplePickup, transform, 1f);
             // Heals a fifth of max health, rounded, without going over max, e.g. 100 max heals 20.
-            if(Movement.health + Mathf.Round((float)Movement.maxhealth / 5) >= Movement.maxhealth){
+            if(Movement.health + Mathf.Round(Movement.maxhealth / 5) >= Movement.maxhealth){
                 Movement.health = Movement.maxhealth;
             }
             else
             {
-                Movement.health += Mathf.Round((float)Movement.maxhealth / 5);
+                Movement.health += Mathf.Round(Movement.maxhealth / 5);
             }
             // Shrinking to zero hides the apple while the particles coroutine, which destroys it,
             // keeps running.

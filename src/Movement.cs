@@ -242,10 +242,10 @@ public class Movement : MonoBehaviour
 			Instantiate(LastAttacker, cur_pos, LastAttacker.transform.rotation);
 		}
 
-		Vector3 ami = gameObject.transform.localScale;
-		ami.x *= 1.35f;
-		ami.y *= 1.35f;
-		gameObject.transform.localScale = ami;
+		Vector3 player_size = gameObject.transform.localScale;
+		player_size.x *= 1.35f;
+		player_size.y *= 1.35f;
+		gameObject.transform.localScale = player_size;
 		Crossfade.FadeIn();
 
         yield return new WaitForSeconds(7f);
@@ -607,8 +607,7 @@ public class Movement : MonoBehaviour
                       "\n\nDefence: " + defence.ToString() +
         			  "\n\nMagnetism: " + xprange.ToString() + " m");
         XpDisplay.SetText("Xp: " + xpcount + "/" + LevelThreshold);
-        string temp = health.ToString();
-        HpDisplay.SetText(temp);
+        HpDisplay.SetText(health.ToString());
         LevelDisplay.SetText(LevelCounter.ToString());
         if (LevelCounter >= 1000)
             LevelDisplay.fontSize = 15;
@@ -689,12 +688,12 @@ public class Movement : MonoBehaviour
 
         while (time > 0)
         {
-        	RectTransform p = DashSensor.GetComponent<RectTransform>();
-        	Vector2 h = p.sizeDelta;
+        	RectTransform sensor = DashSensor.GetComponent<RectTransform>();
+        	Vector2 size = sensor.sizeDelta;
         	// Grows the cooldown indicator from 0 to 45 units wide over the cooldown. DoDash stays
         	// true until the cooldown ends, which blocks a new dash.
-        	h.x = (DashCooldown - time)/DashCooldown * 45f;
-        	p.sizeDelta = h;
+        	size.x = (DashCooldown - time)/DashCooldown * 45f;
+        	sensor.sizeDelta = size;
         	float cur_time = Time.deltaTime;
         	yield return new WaitForSeconds(cur_time);
         	time -= cur_time;
@@ -704,14 +703,14 @@ public class Movement : MonoBehaviour
 
     private void DisplayBars()
     {
-    	Vector3 ams = XpFill.transform.localScale;
+    	Vector3 xp_fill_scale = XpFill.transform.localScale;
     	// Fill widths are clamped at full so overflow xp or health never draws past the bar.
-    	ams.x = Math.Min(1f, xpcount / LevelThreshold) * XPScale.x;
-    	XpFill.transform.localScale = ams;
+    	xp_fill_scale.x = Math.Min(1f, xpcount / LevelThreshold) * XPScale.x;
+    	XpFill.transform.localScale = xp_fill_scale;
 
-    	Vector3 ams1 = HpBarfill.transform.localScale;
-    	ams1.x = Math.Min(1f, health / maxhealth) * HPScale.x;
-    	HpBarfill.transform.localScale = ams1;
+    	Vector3 hp_fill_scale = HpBarfill.transform.localScale;
+    	hp_fill_scale.x = Math.Min(1f, health / maxhealth) * HPScale.x;
+    	HpBarfill.transform.localScale = hp_fill_scale;
     }
 
     public static IEnumerator DamageTaken(GameObject victim)
@@ -751,22 +750,22 @@ public class Movement : MonoBehaviour
         {
             float ranvx = UnityEngine.Random.Range(-1f, 1);
             float ranvy = UnityEngine.Random.Range(-1f, 1);
-            GameObject a = Instantiate(verybigxp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), verybigxp.transform.rotation) as GameObject;
-            a.SetActive(true);
+            GameObject orb = Instantiate(verybigxp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), verybigxp.transform.rotation);
+            orb.SetActive(true);
         }
         for (int i = 1; i <= lower; i++)
         {
             float ranvx = UnityEngine.Random.Range(-1f, 1);
             float ranvy = UnityEngine.Random.Range(-1f, 1);
-            GameObject a = Instantiate(bigxp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), bigxp.transform.rotation) as GameObject;
-            a.SetActive(true);
+            GameObject orb = Instantiate(bigxp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), bigxp.transform.rotation);
+            orb.SetActive(true);
         }
         for (int i = 1; i <= lowest; i++)
         {
             float ranvx = UnityEngine.Random.Range(-1f, 1);
             float ranvy = UnityEngine.Random.Range(-1f, 1);
-            GameObject a = Instantiate(xp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), xp.transform.rotation) as GameObject;
-            a.SetActive(true);
+            GameObject orb = Instantiate(xp, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), xp.transform.rotation);
+            orb.SetActive(true);
         }
         yield return null;
     }
@@ -775,9 +774,9 @@ public class Movement : MonoBehaviour
     {
         float ranvx = UnityEngine.Random.Range(-0.2f, 0.2f);
         float ranvy = UnityEngine.Random.Range(-0.2f, 0.2f);
-        GameObject a = Instantiate(coins, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), coins.transform.rotation) as GameObject;
-        a.SetActive(true);
-        a.GetComponent<CoinAI>().value = val;
+        GameObject coin = Instantiate(coins, new Vector3(pos.x + ranvx, pos.y + ranvy, -0.6f), coins.transform.rotation);
+        coin.SetActive(true);
+        coin.GetComponent<CoinAI>().value = val;
         yield return null;
     }
 

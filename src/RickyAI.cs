@@ -73,8 +73,8 @@ public class RickyAI : MonoBehaviour
             stage = 1;
             StartCoroutine(Spawn_rice(6, 1));
         }
-        // Each stage checks the previous stage number, so thresholds fire in order, at most one
-        // per frame, each only once.
+        // Each stage checks the previous stage number, so thresholds fire in order, each only
+        // once; a big hit can pass several in one frame.
         if (health <= init_health*3/4 && stage == 1)
         {
             stage = 2;
